@@ -1,0 +1,198 @@
+namespace Serial_Port_Test_5
+{
+	using System;
+	using System.Drawing;
+	using System.ComponentModel;
+	using System.Windows.Forms;
+
+	/// <summary>
+	/// The main window: its menus open the dialogs, and its text box shows the decoded trace.
+	/// </summary>
+	public class Form1 : System.Windows.Forms.Form
+	{
+		/// <summary>
+		/// The serial port that the Comm dialog opens and closes.
+		/// </summary>
+		public static NorreRex.IO.SerialStream.SerialStream ss = new NorreRex.IO.SerialStream.SerialStream();
+		// The records the dialogs restore on Load and save on OK; the list indices start at COM1,
+		// closed, 32K and 50%.
+		public static int comPortSelectRecord = 0;
+		public static int portOpenClosedRecord = 0;
+		public static int memoryDepthRecord = 0;
+		public static int preTrigRecord = 2;
+		// The trigger and timing records have no dialog here: only the setup file carries them.
+		public static int trigModeRecord;
+		public static int Addrformat;
+		public static int trigConfigRecord;
+		public static int rDWRValueRecord;
+		public static int triggerOutENRecord;
+		public static string addressValueRecord;
+		public static string addressValue7BitRecord;
+		public static string dataValueRecord;
+		public static string timingCLKPublic;
+		public static string timingTrigPosPublic;
+
+		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MenuItem fileMenuItem;
+		private System.Windows.Forms.MenuItem exitMenuItem;
+		private System.Windows.Forms.MenuItem setupMenuItem;
+		private System.Windows.Forms.MenuItem commMenuItem;
+		private System.Windows.Forms.MenuItem memoryMenuItem;
+		private System.Windows.Forms.MenuItem helpMenuItem;
+		private System.Windows.Forms.MenuItem aboutMenuItem;
+		private System.Windows.Forms.TextBox traceTextBox;
+
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
+
+		public Form1()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.mainMenu1 = new System.Windows.Forms.MainMenu();
+			this.fileMenuItem = new System.Windows.Forms.MenuItem();
+			this.exitMenuItem = new System.Windows.Forms.MenuItem();
+			this.setupMenuItem = new System.Windows.Forms.MenuItem();
+			this.commMenuItem = new System.Windows.Forms.MenuItem();
+			this.memoryMenuItem = new System.Windows.Forms.MenuItem();
+			this.helpMenuItem = new System.Windows.Forms.MenuItem();
+			this.aboutMenuItem = new System.Windows.Forms.MenuItem();
+			this.traceTextBox = new System.Windows.Forms.TextBox();
+			this.SuspendLayout();
+			// 
+			// mainMenu1
+			// 
+			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.fileMenuItem,
+			this.setupMenuItem,
+			this.helpMenuItem});
+			// 
+			// fileMenuItem
+			// 
+			this.fileMenuItem.Index = 0;
+			this.fileMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.exitMenuItem});
+			this.fileMenuItem.Text = "&File";
+			// 
+			// exitMenuItem
+			// 
+			this.exitMenuItem.Index = 0;
+			this.exitMenuItem.Text = "E&xit";
+			this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
+			// 
+			// setupMenuItem
+			// 
+			this.setupMenuItem.Index = 1;
+			this.setupMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.commMenuItem,
+			this.memoryMenuItem});
+			this.setupMenuItem.Text = "&Setup";
+			// 
+			// commMenuItem
+			// 
+			this.commMenuItem.Index = 0;
+			this.commMenuItem.Text = "&Comm Port...";
+			this.commMenuItem.Click += new System.EventHandler(this.commMenuItem_Click);
+			// 
+			// memoryMenuItem
+			// 
+			this.memoryMenuItem.Index = 1;
+			this.memoryMenuItem.Text = "&Trace Memory...";
+			this.memoryMenuItem.Click += new System.EventHandler(this.memoryMenuItem_Click);
+			// 
+			// helpMenuItem
+			// 
+			this.helpMenuItem.Index = 2;
+			this.helpMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.aboutMenuItem});
+			this.helpMenuItem.Text = "&Help";
+			// 
+			// aboutMenuItem
+			// 
+			this.aboutMenuItem.Index = 0;
+			this.aboutMenuItem.Text = "&About...";
+			this.aboutMenuItem.Click += new System.EventHandler(this.aboutMenuItem_Click);
+			// 
+			// traceTextBox
+			// 
+			this.traceTextBox.BackColor = System.Drawing.Color.White;
+			this.traceTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.traceTextBox.Font = new System.Drawing.Font("Courier New", 8.25F);
+			this.traceTextBox.Multiline = true;
+			this.traceTextBox.Name = "traceTextBox";
+			this.traceTextBox.ReadOnly = true;
+			this.traceTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+			this.traceTextBox.TabIndex = 0;
+			this.traceTextBox.WordWrap = false;
+			// 
+			// Form1
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(760, 480);
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+			this.traceTextBox});
+			this.Menu = this.mainMenu1;
+			this.Name = "Form1";
+			this.Text = "I2C Bus Analyzer";
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main() 
+		{
+			Application.Run(new Form1());
+		}
+
+		private void exitMenuItem_Click(object sender, System.EventArgs e)
+		{
+			Close();
+		}
+
+		private void commMenuItem_Click(object sender, System.EventArgs e)
+		{
+			new Comm().ShowDialog();
+		}
+
+		private void memoryMenuItem_Click(object sender, System.EventArgs e)
+		{
+			new Memory().ShowDialog();
+		}
+
+		private void aboutMenuItem_Click(object sender, System.EventArgs e)
+		{
+			new About().ShowDialog();
+		}
+	}
+}
