@@ -4,6 +4,7 @@ namespace Serial_Port_Test_5
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
+	using System.Text;
 
 	/// <summary>
 	/// The main window: its menus open the dialogs, and its text box shows the decoded trace.
@@ -32,12 +33,20 @@ namespace Serial_Port_Test_5
 		public static string timingCLKPublic;
 		public static string timingTrigPosPublic;
 
+		static Form1()
+		{
+			// A read that waits 3 seconds for the analyzer gives an error, not a frozen window.
+			ss.Timeouts = new NorreRex.IO.SerialTimeouts(0, 0, 3000, 0, 0);
+		}
+
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem fileMenuItem;
 		private System.Windows.Forms.MenuItem exitMenuItem;
 		private System.Windows.Forms.MenuItem setupMenuItem;
 		private System.Windows.Forms.MenuItem commMenuItem;
 		private System.Windows.Forms.MenuItem memoryMenuItem;
+		private System.Windows.Forms.MenuItem traceMenuItem;
+		private System.Windows.Forms.MenuItem uploadMenuItem;
 		private System.Windows.Forms.MenuItem helpMenuItem;
 		private System.Windows.Forms.MenuItem aboutMenuItem;
 		private System.Windows.Forms.TextBox traceTextBox;
@@ -82,6 +91,8 @@ namespace Serial_Port_Test_5
 			this.setupMenuItem = new System.Windows.Forms.MenuItem();
 			this.commMenuItem = new System.Windows.Forms.MenuItem();
 			this.memoryMenuItem = new System.Windows.Forms.MenuItem();
+			this.traceMenuItem = new System.Windows.Forms.MenuItem();
+			this.uploadMenuItem = new System.Windows.Forms.MenuItem();
 			this.helpMenuItem = new System.Windows.Forms.MenuItem();
 			this.aboutMenuItem = new System.Windows.Forms.MenuItem();
 			this.traceTextBox = new System.Windows.Forms.TextBox();
@@ -92,6 +103,7 @@ namespace Serial_Port_Test_5
 			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 			this.fileMenuItem,
 			this.setupMenuItem,
+			this.traceMenuItem,
 			this.helpMenuItem});
 			// 
 			// fileMenuItem
@@ -127,9 +139,22 @@ namespace Serial_Port_Test_5
 			this.memoryMenuItem.Text = "&Trace Memory...";
 			this.memoryMenuItem.Click += new System.EventHandler(this.memoryMenuItem_Click);
 			// 
+			// traceMenuItem
+			// 
+			this.traceMenuItem.Index = 2;
+			this.traceMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.uploadMenuItem});
+			this.traceMenuItem.Text = "&Trace";
+			// 
+			// uploadMenuItem
+			// 
+			this.uploadMenuItem.Index = 0;
+			this.uploadMenuItem.Text = "&Upload";
+			this.uploadMenuItem.Click += new System.EventHandler(this.uploadMenuItem_Click);
+			// 
 			// helpMenuItem
 			// 
-			this.helpMenuItem.Index = 2;
+			this.helpMenuItem.Index = 3;
 			this.helpMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 			this.aboutMenuItem});
 			this.helpMenuItem.Text = "&Help";
@@ -193,6 +218,33 @@ namespace Serial_Port_Test_5
 		private void aboutMenuItem_Click(object sender, System.EventArgs e)
 		{
 			new About().ShowDialog();
+		}
+
+		/// <summary>
+		/// Asks the analyzer for its trace on the port the Comm dialog opened, and shows it decoded.
+		/// </summary>
+		private void uploadMenuItem_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				// The request carries the Trace Memory Setup indices: "U02" is 32K and 50%.
+				byte[] request = Encoding.ASCII.GetBytes("U" + memoryDepthRecord + preTrigRecord + "\r\n");
+				ss.Write(request, 0, request.Length);
+
+				// The answer: the capture's length in hex + "!\r\n", then the capture + "!\r\n".
+				string countLine = "";
+				while (!countLine.EndsWith("\n"))
+					countLine += (char)ss.ReadByte();
+				byte[] capture = new byte[Convert.ToInt32(countLine.Trim('!', '\r', '\n'), 16) + 3];
+				for (int read = 0; read < capture.Length; )
+					read += ss.Read(capture, read, capture.Length - read);
+
+				traceTextBox.Text = TextFormat.i2CTextDecode(Encoding.ASCII.GetString(capture), countLine);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Error: " + ex.Message);
+			}
 		}
 	}
 }

@@ -64,9 +64,8 @@ namespace Serial_Port_Test_5
                 i2CDBChar = i2CDataBuffer[i2CDBIndex];// get the current i2c buffer character
                 i2CDBIndex++;               // increment the buffer index pointer
                 // Any characters before the first S or P are skipped; if neither appears, the
-                // index runs off the end and throws IndexOutOfRangeException instead of the "no
-                // start" error below.
-                while (!firstStart && i2CDBChar != 'S' && i2CDBChar != 'P') // Search for the first S or P to start i2C decode
+                // search stops at the end of the buffer and the "no start" error below is given.
+                while (!firstStart && i2CDBChar != 'S' && i2CDBChar != 'P' && i2CDBIndex < i2CDataBufferLen) // Search for the first S or P to start i2C decode
                     i2CDBChar = i2CDataBuffer[i2CDBIndex++];
                     // This runs on every pass, not only after a search, so the search happens at
                     // most once per call.

@@ -55,5 +55,13 @@ namespace Serial_Port_Test_5.Tests
         {
             Find<Button>(form, name).PerformClick();
         }
+
+        public static void ClickMenu(Form form, string menu, string item)
+        {
+            foreach (MenuItem top in form.Menu.MenuItems)
+                foreach (MenuItem sub in top.MenuItems)
+                    if (top.Text == menu && sub.Text == item)
+                        sub.PerformClick();
+        }
     }
 }

@@ -76,6 +76,10 @@ namespace NorreRex.IO.SerialStream
             Check(tcgetattr(fd, termios));
             // cfmakeraw clears the parity bit and input flow control and sets 8 data bits.
             cfmakeraw(termios);
+            // VTIME, c_cc[5], waits up to the read timeout, in tenths of a second, for a first byte;
+            // VMIN, c_cc[6], at 0 lets a read end with nothing when it runs out.
+            termios[17 + 5] = (byte)Math.Min(255, timeouts.ReadTotalTimeoutConstant / 100);
+            termios[17 + 6] = 0;
             // CRTSCTS, the hardware flow control bit, is the top bit of c_cflag at offset 8.
             termios[11] &= 0x7F;
             // glibc's cfsetspeed takes the rate itself as well as its B-constant.
@@ -111,7 +115,10 @@ namespace NorreRex.IO.SerialStream
 
         public override int Read(byte[] buffer, int offset, int count)
         {
-            return Port.Read(buffer, offset, count);
+            int read = Port.Read(buffer, offset, count);
+            if (read == 0)
+                throw new TimeoutException("The serial port read timed out");
+            return read;
         }
 
         public override void Write(byte[] buffer, int offset, int count)
