@@ -5,6 +5,8 @@ namespace Serial_Port_Test_5
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using System.Text;
+	using System.IO;
+	using System.Runtime.Serialization.Formatters.Binary;
 
 	/// <summary>
 	/// The main window: its menus open the dialogs, and its text box shows the decoded trace.
@@ -41,6 +43,9 @@ namespace Serial_Port_Test_5
 
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem fileMenuItem;
+		private System.Windows.Forms.MenuItem openSetupMenuItem;
+		private System.Windows.Forms.MenuItem saveSetupMenuItem;
+		private System.Windows.Forms.MenuItem separatorMenuItem;
 		private System.Windows.Forms.MenuItem exitMenuItem;
 		private System.Windows.Forms.MenuItem setupMenuItem;
 		private System.Windows.Forms.MenuItem commMenuItem;
@@ -87,6 +92,9 @@ namespace Serial_Port_Test_5
 		{
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.fileMenuItem = new System.Windows.Forms.MenuItem();
+			this.openSetupMenuItem = new System.Windows.Forms.MenuItem();
+			this.saveSetupMenuItem = new System.Windows.Forms.MenuItem();
+			this.separatorMenuItem = new System.Windows.Forms.MenuItem();
 			this.exitMenuItem = new System.Windows.Forms.MenuItem();
 			this.setupMenuItem = new System.Windows.Forms.MenuItem();
 			this.commMenuItem = new System.Windows.Forms.MenuItem();
@@ -110,12 +118,32 @@ namespace Serial_Port_Test_5
 			// 
 			this.fileMenuItem.Index = 0;
 			this.fileMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.openSetupMenuItem,
+			this.saveSetupMenuItem,
+			this.separatorMenuItem,
 			this.exitMenuItem});
 			this.fileMenuItem.Text = "&File";
 			// 
+			// openSetupMenuItem
+			// 
+			this.openSetupMenuItem.Index = 0;
+			this.openSetupMenuItem.Text = "&Open Setup...";
+			this.openSetupMenuItem.Click += new System.EventHandler(this.openSetupMenuItem_Click);
+			// 
+			// saveSetupMenuItem
+			// 
+			this.saveSetupMenuItem.Index = 1;
+			this.saveSetupMenuItem.Text = "&Save Setup...";
+			this.saveSetupMenuItem.Click += new System.EventHandler(this.saveSetupMenuItem_Click);
+			// 
+			// separatorMenuItem
+			// 
+			this.separatorMenuItem.Index = 2;
+			this.separatorMenuItem.Text = "-";
+			// 
 			// exitMenuItem
 			// 
-			this.exitMenuItem.Index = 0;
+			this.exitMenuItem.Index = 3;
 			this.exitMenuItem.Text = "E&xit";
 			this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
 			// 
@@ -203,6 +231,68 @@ namespace Serial_Port_Test_5
 		private void exitMenuItem_Click(object sender, System.EventArgs e)
 		{
 			Close();
+		}
+
+		/// <summary>
+		/// Writes a snapshot of the records, a FileSaveClass, to the setup file.
+		/// </summary>
+		public static void SaveSetup(string fileName)
+		{
+			using (FileStream file = new FileStream(fileName, FileMode.Create))
+				new BinaryFormatter().Serialize(file, new FileSaveClass());
+		}
+
+		/// <summary>
+		/// Reads a setup file back into the records; a file that is not a setup throws and
+		/// changes none.
+		/// </summary>
+		public static void OpenSetup(string fileName)
+		{
+			FileSaveClass setup;
+			using (FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+				setup = (FileSaveClass)new BinaryFormatter().Deserialize(file);
+			memoryDepthRecord = setup.memoryDepthRecord;
+			preTrigRecord = setup.preTrigRecord;
+			trigModeRecord = setup.trigModeRecord;
+			Addrformat = setup.Addrformat;
+			trigConfigRecord = setup.trigConfigRecord;
+			addressValueRecord = setup.addressValueRecord;
+			addressValue7BitRecord = setup.addressValue7BitRecord;
+			dataValueRecord = setup.dataValueRecord;
+			rDWRValueRecord = setup.rDWRValueRecord;
+			triggerOutENRecord = setup.triggerOutENRecord;
+			timingCLKPublic = setup.timingCLKRecord;
+			timingTrigPosPublic = setup.timingTrigPosRecord;
+		}
+
+		private void openSetupMenuItem_Click(object sender, System.EventArgs e)
+		{
+			OpenFileDialog dialog = new OpenFileDialog();
+			if (dialog.ShowDialog() != DialogResult.OK)
+				return;
+			try
+			{
+				OpenSetup(dialog.FileName);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Error: " + ex.Message);
+			}
+		}
+
+		private void saveSetupMenuItem_Click(object sender, System.EventArgs e)
+		{
+			SaveFileDialog dialog = new SaveFileDialog();
+			if (dialog.ShowDialog() != DialogResult.OK)
+				return;
+			try
+			{
+				SaveSetup(dialog.FileName);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Error: " + ex.Message);
+			}
 		}
 
 		private void commMenuItem_Click(object sender, System.EventArgs e)
