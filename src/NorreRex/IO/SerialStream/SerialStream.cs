@@ -45,7 +45,8 @@ namespace NorreRex.IO.SerialStream
         private static extern int cfsetspeed(byte[] termios, uint speed);
 
         /// <summary>
-        /// Gets or sets the timeouts of the port
+        /// Gets or sets the timeouts of the port: SetPortSettings applies the read total timeout
+        /// constant, after which a read that gets nothing throws TimeoutException
         /// </summary>
         public SerialTimeouts Timeouts
         {
