@@ -40,7 +40,6 @@ namespace Serial_Port_Test_5
             i2CDataBufferLen = i2CDataBuffer.Length;         // so use the string length to find the end of the buffer
             messBuffActive = "";
             messageNumber = 1;
-            UInt32 i2CRepetitions = 1;
             i2CMessBuff = "";
             messBuffAccumulate = "";
             messOpen = false;
@@ -179,9 +178,7 @@ namespace Serial_Port_Test_5
             // message, and the flag is cleared so it shows only once.
             if (trigEventFlg) 
             {
-                string ss = " ";
-                ss = "________________________________________________________________________________________________\r\n\r\n";
-                messBuffAccumulate = ss;
+                messBuffAccumulate = "________________________________________________________________________________________________\r\n\r\n";
                 trigEventFlg = false;
             }
         }
@@ -256,9 +253,7 @@ namespace Serial_Port_Test_5
                 messStopOpen = true;
                 if (trigEventFlg)
                 {
-                    string ss = " ";
-                    ss = "________________________________________________________________________________________________\r\n\r\n";
-                    messBuffAccumulate = ss;
+                    messBuffAccumulate = "________________________________________________________________________________________________\r\n\r\n";
                     trigEventFlg = false;
                 }
             }
@@ -349,11 +344,9 @@ namespace Serial_Port_Test_5
 
         private static void trigChar()
         {
-            string ss = " ";
-            ss = "________________________________________________________________________________________________\r\n\r\n";
             // The divider goes in front of the text already gathered and is followed by '*';
             // trigEventFlg tells the next start or stop to add a second divider.
-            messBuffAccumulate = ss + '*' + messBuffAccumulate;
+            messBuffAccumulate = "________________________________________________________________________________________________\r\n\r\n" + '*' + messBuffAccumulate;
             trigEventFlg = true;
         }
 
