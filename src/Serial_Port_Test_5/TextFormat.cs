@@ -135,7 +135,7 @@ namespace Serial_Port_Test_5
             }
 
             // A timestamp takes six characters, 'T' plus five hex digits. A value above 1048500
-            // prints as "t>1.0485s"; for example "T0003E8" prints "t=1000us".
+            // prints as "t>1.0485s"; for example "T003E8" prints "t=1000us".
             if (i2CDBIndex + 5 < i2CDataBufferLen && i2CDataBuffer[i2CDBIndex] == 'T')
             {
                 try
